@@ -73,6 +73,17 @@ namespace UnityEngine
             }
         }
 
+        public static void onEndDrag(this Button btn, Action<GameObject, PointerEventData> callback)
+        {
+            if (Application.isPlaying && btn.interactable)
+            {
+                ButtonEventTrigger eventTrigger = btn.GetComponent<ButtonEventTrigger>();
+                if (eventTrigger == null)
+                    eventTrigger = btn.gameObject.AddComponent<ButtonEventTrigger>();
+                eventTrigger.onEndDrag = callback;
+            }
+        }
+
         public static void onUpdateSelect(this Button btn, Action<GameObject, BaseEventData> callback)
         {
             if (Application.isPlaying && btn.interactable)
