@@ -116,7 +116,7 @@ namespace ButtonTools.Tests
         }
 
         [Fact]
-        public void RegistrationAttachesNothingOutsidePlayModeOrOnAButtonThatIsNotInteractable()
+        public void RegistrationAttachesNothingOutsidePlayModeButDoesOnAButtonNotYetInteractable()
         {
             Button idle = new GameObject().AddComponent<Button>();
             Application.isPlaying = false;
@@ -125,8 +125,12 @@ namespace ButtonTools.Tests
 
             Application.isPlaying = true;
             idle.interactable = false;
-            idle.onClick(longPress => { });
-            Assert.Null(idle.GetComponent<ButtonEventTrigger>());
+            bool clicked = false;
+            idle.onClick(longPress => clicked = true);
+            idle.interactable = true;
+            idle.GetComponent<ButtonEventTrigger>().OnPointerDown(new PointerEventData());
+            idle.GetComponent<ButtonEventTrigger>().OnPointerUp(new PointerEventData());
+            Assert.True(clicked);
         }
 
         [Fact]

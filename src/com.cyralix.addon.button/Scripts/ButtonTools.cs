@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         public static void onPointDown(this Button btn, Action<GameObject, PointerEventData> callback)
         {
-            if (Application.isPlaying && btn.interactable)
+            if (Application.isPlaying)
             {
                 ButtonEventTrigger eventTrigger = btn.GetComponent<ButtonEventTrigger>();
                 if (eventTrigger == null)
@@ -20,7 +20,7 @@ namespace UnityEngine
 
         public static void onPointUp(this Button btn, Action<GameObject, PointerEventData> callback)
         {
-            if (Application.isPlaying && btn.interactable)
+            if (Application.isPlaying)
             {
                 ButtonEventTrigger eventTrigger = btn.GetComponent<ButtonEventTrigger>();
                 if (eventTrigger == null)
@@ -31,7 +31,7 @@ namespace UnityEngine
 
         public static void onPointEnter(this Button btn, Action<GameObject, PointerEventData> callback)
         {
-            if (Application.isPlaying && btn.interactable)
+            if (Application.isPlaying)
             {
                 ButtonEventTrigger eventTrigger = btn.GetComponent<ButtonEventTrigger>();
                 if (eventTrigger == null)
@@ -42,7 +42,7 @@ namespace UnityEngine
 
         public static void onPointExit(this Button btn, Action<GameObject, PointerEventData> callback)
         {
-            if (Application.isPlaying && btn.interactable)
+            if (Application.isPlaying)
             {
                 ButtonEventTrigger eventTrigger = btn.GetComponent<ButtonEventTrigger>();
                 if (eventTrigger == null)
@@ -53,7 +53,7 @@ namespace UnityEngine
 
         public static void onMove(this Button btn, Action<GameObject, AxisEventData> callback)
         {
-            if (Application.isPlaying && btn.interactable)
+            if (Application.isPlaying)
             {
                 ButtonEventTrigger eventTrigger = btn.GetComponent<ButtonEventTrigger>();
                 if (eventTrigger == null)
@@ -64,7 +64,7 @@ namespace UnityEngine
 
         public static void onDrag(this Button btn, Action<GameObject, PointerEventData> callback)
         {
-            if (Application.isPlaying && btn.interactable)
+            if (Application.isPlaying)
             {
                 ButtonEventTrigger eventTrigger = btn.GetComponent<ButtonEventTrigger>();
                 if (eventTrigger == null)
@@ -75,7 +75,7 @@ namespace UnityEngine
 
         public static void onEndDrag(this Button btn, Action<GameObject, PointerEventData> callback)
         {
-            if (Application.isPlaying && btn.interactable)
+            if (Application.isPlaying)
             {
                 ButtonEventTrigger eventTrigger = btn.GetComponent<ButtonEventTrigger>();
                 if (eventTrigger == null)
@@ -86,7 +86,7 @@ namespace UnityEngine
 
         public static void onUpdateSelect(this Button btn, Action<GameObject, BaseEventData> callback)
         {
-            if (Application.isPlaying && btn.interactable)
+            if (Application.isPlaying)
             {
                 ButtonEventTrigger eventTrigger = btn.GetComponent<ButtonEventTrigger>();
                 if (eventTrigger == null)
@@ -97,7 +97,7 @@ namespace UnityEngine
 
         public static void onUpdateDown(this Button btn, Action<GameObject> callback)
         {
-            if (Application.isPlaying && btn.interactable)
+            if (Application.isPlaying)
             {
                 ButtonEventTrigger eventTrigger = btn.GetComponent<ButtonEventTrigger>();
                 if (eventTrigger == null)
@@ -108,7 +108,7 @@ namespace UnityEngine
 
         public static void onFixedUpdateDown(this Button btn, Action<GameObject> callback)
         {
-            if (Application.isPlaying && btn.interactable)
+            if (Application.isPlaying)
             {
                 ButtonEventTrigger eventTrigger = btn.GetComponent<ButtonEventTrigger>();
                 if (eventTrigger == null)
@@ -119,7 +119,7 @@ namespace UnityEngine
 
         public static void onDrop(this Button btn, Action<GameObject, PointerEventData> callback)
         {
-            if (Application.isPlaying && btn.interactable)
+            if (Application.isPlaying)
             {
                 ButtonEventTrigger eventTrigger = btn.GetComponent<ButtonEventTrigger>();
                 if (eventTrigger == null)
@@ -130,7 +130,7 @@ namespace UnityEngine
 
         public static void onMouseScroll(this Button btn, Action<GameObject, PointerEventData> callback)
         {
-            if (Application.isPlaying && btn.interactable)
+            if (Application.isPlaying)
             {
                 ButtonEventTrigger eventTrigger = btn.GetComponent<ButtonEventTrigger>();
                 if (eventTrigger == null)
@@ -141,7 +141,7 @@ namespace UnityEngine
 
         public static void onClick(this Button btn, Action<bool> callback)
         {
-            if (Application.isPlaying && btn.interactable)
+            if (Application.isPlaying)
             {
                 ButtonEventTrigger eventTrigger = btn.GetComponent<ButtonEventTrigger>();
                 if (eventTrigger == null)
