@@ -154,7 +154,7 @@ namespace UnityEngine
     public class ButtonEventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IMoveHandler, IDragHandler, IEndDragHandler, IUpdateSelectedHandler, IPointerDownHandler, IPointerUpHandler, IDropHandler, IScrollHandler
     {
         private bool updateDown;
-        private bool fixedupdateDown;
+        private bool fixedUpdateDown;
         // touch beat
         private bool allowTouchDelay;
         private int touchDelayTimer;
@@ -228,7 +228,7 @@ namespace UnityEngine
                 onPointDown(gameObject, eventData);
 
             updateDown = true;
-            fixedupdateDown = true;
+            fixedUpdateDown = true;
             allowTouchDelay = true;
             touchDelayTimer = 0;
         }
@@ -245,7 +245,7 @@ namespace UnityEngine
                 onClick(false);
 
             updateDown = false;
-            fixedupdateDown = false;
+            fixedUpdateDown = false;
             allowTouchDelay = false;
             touchDelayTimer = 0;
         }
@@ -278,7 +278,7 @@ namespace UnityEngine
 
         void FixedUpdate()
         {
-            if (fixedupdateDown == true)
+            if (fixedUpdateDown == true)
             {
                 if (onFixedUpdateDown != null)
                     onFixedUpdateDown(gameObject);
